@@ -1,5 +1,6 @@
 using System;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 using System.Collections;
 using Boo.Lang.Runtime;
 using UnityEngine;

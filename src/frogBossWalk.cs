@@ -47,5 +47,8 @@ public virtual void Update () {
 		cntWalk = 1;
 		renderer.material.mainTextureOffset = new Vector2(cntWalk*0.25f, 0.0f);
 }
+	public virtual void getCat () {
+		bero();
+}
 	
 }
