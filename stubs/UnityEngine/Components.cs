@@ -53,7 +53,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUITexture : Behaviour
+	public class GUITexture : Component
 	{
 		public Rect pixelInset;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 1);
@@ -73,7 +73,7 @@ namespace UnityEngine
 	{
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		float level = 1;
 		public AudioClip lastPlayed;
@@ -109,7 +109,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Component
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;

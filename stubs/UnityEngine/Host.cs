@@ -245,7 +245,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || typeof(UnityScript.Lang.Array).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(UnityScript.Lang.Array).IsAssignableFrom(f.FieldType)) continue;
 					object v = f.GetValue(from);
 					Object mapped;
 					if (v is Object o && map.TryGetValue(o, out mapped)) v = mapped;
@@ -290,8 +290,8 @@ namespace UnityEngine
 					else
 					{
 						string msg = was ? "OnCollisionStay" : "OnCollisionEnter";
-						Send(a.owner, msg, new Collision { gameObject = b.owner, collider = b }, true);
-						Send(b.owner, msg, new Collision { gameObject = a.owner, collider = a }, true);
+						Send(a.owner, msg, new Collision { gameObject = b.owner }, true);
+						Send(b.owner, msg, new Collision { gameObject = a.owner }, true);
 					}
 				}
 			foreach (KeyValuePair<(Collider, Collider), bool> pair in contacts)

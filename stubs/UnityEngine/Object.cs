@@ -178,11 +178,6 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value); }
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
-
 	public class Coroutine
 	{
 		internal MonoBehaviour owner;
@@ -201,7 +196,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		// Runs to its first yield at once.
 		public Coroutine StartCoroutine(IEnumerator routine)

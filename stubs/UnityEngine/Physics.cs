@@ -50,14 +50,11 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -69,32 +66,31 @@ namespace UnityEngine
 			hitInfo = default(RaycastHit);
 			Vector3 d = direction.normalized;
 			if (d.magnitude == 0) return false;
+			float[] o = { origin.x, origin.y, origin.z }, v = { d.x, d.y, d.z };
 			float best = maxDistance;
 			foreach (Collider c in Host.Colliders())
 			{
 				Vector3 min, max;
 				c.Bounds(out min, out max);
+				float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
 				float enter = 0, exit = float.MaxValue;
 				bool inside = true;
-				for (int i = 0; i < 3 && enter <= exit; i++)
+				for (int i = 0; i < 3; i++)
 				{
-					float o = i == 0 ? origin.x : i == 1 ? origin.y : origin.z;
-					float v = i == 0 ? d.x : i == 1 ? d.y : d.z;
-					float lo = i == 0 ? min.x : i == 1 ? min.y : min.z;
-					float hi = i == 0 ? max.x : i == 1 ? max.y : max.z;
-					if (o < lo || o > hi) inside = false;
-					if (Math.Abs(v) < 1e-8f)
+					bool outside = o[i] < lo[i] || o[i] > hi[i];
+					inside &= !outside;
+					if (Math.Abs(v[i]) < 1e-8f)
 					{
-						if (o < lo || o > hi) enter = float.MaxValue;
+						if (outside) enter = float.MaxValue;
 						continue;
 					}
-					float t1 = (lo - o) / v, t2 = (hi - o) / v;
+					float t1 = (lo[i] - o[i]) / v[i], t2 = (hi[i] - o[i]) / v[i];
 					enter = Math.Max(enter, Math.Min(t1, t2));
 					exit = Math.Min(exit, Math.Max(t1, t2));
 				}
 				if (inside || enter > exit || enter > best) continue;
 				best = enter;
-				hitInfo = new RaycastHit { collider = c, distance = enter, point = origin + d * enter };
+				hitInfo = new RaycastHit { collider = c };
 			}
 			return hitInfo.collider;
 		}
@@ -108,7 +104,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public float orthographicSize = 5;
 
