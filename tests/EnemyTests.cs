@@ -4,12 +4,6 @@ using Xunit;
 
 public class EnemyTests
 {
-	static void RunUntil(System.Func<bool> done, float seconds)
-	{
-		for (int i = (int)(seconds * 60); i > 0 && !done(); i--) Host.Frame();
-		Assert.True(done());
-	}
-
 	static int Count(string name)
 	{
 		return GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name == name);
@@ -30,8 +24,8 @@ public class EnemyTests
 		Build.Routes(-4, 3, -4, -3);
 		enemyCtrlChase chase = Build.Enemy<enemyCtrlChase>(-4, 0, 1);
 		chase.routeMaxNo = 1;
-		RunUntil(() => chase.nextNo == 1, 7);
-		RunUntil(() => chase.nextNo == 0, 13);
+		Play.RunUntil(() => chase.nextNo == 1, 7);
+		Play.RunUntil(() => chase.nextNo == 0, 13);
 		Assert.Equal(0.5f, chase.spd);
 		Host.Run(2);
 
@@ -52,9 +46,9 @@ public class EnemyTests
 		Object.Destroy(target);
 		Host.Run(2.9f);
 		Assert.Equal(chase.JIGOKU, chase.state);
-		RunUntil(() => chase.state == chase.RETURN, 1);
+		Play.RunUntil(() => chase.state == chase.RETURN, 1);
 		Assert.Equal(1.5f, chase.spd);
-		RunUntil(() => chase.state == chase.GO, 10);
+		Play.RunUntil(() => chase.state == chase.GO, 10);
 		Assert.Null(GameObject.Find("enemy_returnLine0"));
 		Assert.Equal(0.5f, chase.spd);
 	}
@@ -67,7 +61,7 @@ public class EnemyTests
 		enemyCtrlDash dash = Build.Enemy<enemyCtrlDash>(-4, 0, 10);
 		dash.routeMaxNo = 1;
 		dash.rigidbody.drag = 0.5f;
-		RunUntil(() => dash.nextNo == 1, 7);
+		Play.RunUntil(() => dash.nextNo == 1, 7);
 		Host.Run(2);
 
 		GameObject target = Ahead(dash, dash.haPos, dash.lookat, 4);
@@ -79,11 +73,11 @@ public class EnemyTests
 		Object.Destroy(target);
 		Host.Run(0.2f);
 		Assert.Equal(dash.JIGOKU, dash.state);
-		RunUntil(() => dash.state == dash.RETURN, 5);
+		Play.RunUntil(() => dash.state == dash.RETURN, 5);
 		Assert.True(dash.collider.isTrigger);
 		Assert.Equal(Vector3.zero, dash.rigidbody.velocity);
 		Assert.True(dash.cntReturn >= 2);
-		RunUntil(() => dash.cntReturn == 1, 3);
+		Play.RunUntil(() => dash.cntReturn == 1, 3);
 
 		Vector3 seenFrom = dash.transform.position;
 		Ahead(dash, dash.haPos, dash.lookat, 2, 30);
@@ -93,7 +87,7 @@ public class EnemyTests
 		Play.Near(seenFrom, Play.At("enemy_returnLine1"), 0.1f);
 		Assert.Null(GameObject.Find("enemy_returnLine2"));
 		Object.Destroy(GameObject.Find("ari9"));
-		RunUntil(() => dash.state == dash.GO, 15);
+		Play.RunUntil(() => dash.state == dash.GO, 15);
 		Assert.Null(GameObject.Find("enemy_returnLine0"));
 	}
 }

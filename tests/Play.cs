@@ -24,6 +24,19 @@ static class Play
 		return Get<main>("gameScript");
 	}
 
+	// Runs frames until done holds, for at most the given seconds, and fails if it never does.
+	public static void RunUntil(System.Func<bool> done, float seconds)
+	{
+		for (int i = (int)(seconds * 60); i > 0 && !done(); i--) Host.Frame();
+		Xunit.Assert.True(done());
+	}
+
+	// Moves the player and the finger together off the walker's start, so the player stays put.
+	public static void PlayerAside()
+	{
+		GameObject.Find("player").transform.position = GameObject.Find("touchPoint").transform.position = new Vector3(4, 0, -9);
+	}
+
 	public static T Get<T>(string name) where T : Component
 	{
 		return (T)GameObject.Find(name).GetComponent(typeof(T));

@@ -37,9 +37,7 @@ public class StageTests
 		Assert.Equal(5, PlayerPrefs.GetInt("hiScore50", 0));
 
 		Play.Game(4, false);
-		GameObject enemy = Scenes.Obj("enemy", null, 0, 0, -8);
-		enemy.tag = "enemy";
-		Scenes.Box(enemy, 0.5f, true);
+		Build.Tagged("enemy", "enemy", 0, -8);
 		PlayUntilTitle();
 		rootScript rt = Play.Get<rootScript>("rootScript");
 		Assert.Equal(0, rt.nowClearScore);

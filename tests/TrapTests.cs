@@ -3,12 +3,6 @@ using Xunit;
 
 public class TrapTests
 {
-	static void RunUntil(System.Func<bool> done, float seconds)
-	{
-		for (int i = (int)(seconds * 60); i > 0 && !done(); i--) Host.Frame();
-		Assert.True(done());
-	}
-
 	[Fact]
 	public void AnteaterTongueBouncesAndRestsAfterEachRetraction()
 	{
@@ -16,9 +10,9 @@ public class TrapTests
 		GameObject kui = Scenes.Obj("arikui");
 		ariKui ctrl = kui.AddComponent<ariKui>();
 		Transform bero = Scenes.Obj("bero", kui).transform;
-		RunUntil(() => ctrl.state == ctrl.GO, 5.1f);
+		Play.RunUntil(() => ctrl.state == ctrl.GO, 5.1f);
 		float longest = 0;
-		RunUntil(() => { longest = Mathf.Clamp(bero.localScale.z, longest, 2); return ctrl.state == ctrl.INIT; }, 1);
+		Play.RunUntil(() => { longest = Mathf.Clamp(bero.localScale.z, longest, 2); return ctrl.state == ctrl.INIT; }, 1);
 		Assert.Equal(1, longest);
 		Assert.Equal(0.2f, bero.localScale.z);
 		Host.Run(4.9f);
@@ -42,7 +36,7 @@ public class TrapTests
 		ani.AddClip(Scenes.Clip("jigokuBody2", 1, "desry"), "jigokuBody2");
 		ctrl.jigokuBodyPre = Scenes.Prefab(body);
 
-		RunUntil(() => ctrl.state == ctrl.GOZOOM, 10.1f);
+		Play.RunUntil(() => ctrl.state == ctrl.GOZOOM, 10.1f);
 		Host.Run(2);
 		Assert.Equal(0.2f, pit.transform.localScale.x, 2);
 		Assert.Null(GameObject.Find("bodypit"));
@@ -81,7 +75,7 @@ public class TrapTests
 		Assert.False(hole.collider.enabled);
 		Assert.Equal(0.5f, last.minEmission);
 		Assert.Equal(1, last.maxEmission);
-		RunUntil(() => hole.collider.enabled, 10.1f);
+		Play.RunUntil(() => hole.collider.enabled, 10.1f);
 		Assert.Equal(5, last.minEmission);
 		Assert.Equal(10, last.maxEmission);
 		Host.Run(9.9f);
@@ -140,16 +134,16 @@ public class TrapTests
 		bomb b = Bomb(-5, 250);
 		Host.Frame();
 		Assert.Equal(new Vector3(0, 0, 5), b.rigidbody.velocity);
-		RunUntil(() => !b, 1);
+		Play.RunUntil(() => !b, 1);
 		Assert.True(Play.At("explosion(Clone)").z < -2.5f);
 		Host.Run(0.7f);
 		Assert.NotNull(GameObject.Find("explosion(Clone)"));
 		Host.Run(0.15f);
 		Assert.Null(GameObject.Find("explosion(Clone)"));
 
-		GameObject.Find("player").transform.position = GameObject.Find("touchPoint").transform.position = new Vector3(4, 0, -9);
+		Play.PlayerAside();
 		b = Bomb(-6.5f, -250);
-		RunUntil(() => !b, 1);
+		Play.RunUntil(() => !b, 1);
 		Assert.NotNull(GameObject.Find("deaddel"));
 		Assert.NotNull(GameObject.Find("explosion(Clone)"));
 	}
@@ -172,7 +166,7 @@ public class TrapTests
 	public void FrogTongueTakesAWalkerAndTheBossShowsItsTongueFrame()
 	{
 		Play.Game();
-		GameObject.Find("player").transform.position = GameObject.Find("touchPoint").transform.position = new Vector3(4, 0, -9);
+		Play.PlayerAside();
 		GameObject toad = Frog();
 		frog ctrl = (frog)toad.GetComponent(typeof(frog));
 		frogBossWalk walk = (frogBossWalk)GameObject.Find("frogBody").GetComponent(typeof(frogBossWalk));
@@ -222,7 +216,7 @@ public class TrapTests
 	public void ChameleonTongueStretchesToTheWalkerAndBack()
 	{
 		Play.Game();
-		GameObject.Find("player").transform.position = GameObject.Find("touchPoint").transform.position = new Vector3(4, 0, -9);
+		Play.PlayerAside();
 		GameObject cham = Scenes.Obj("kamereon", null, 0, 0, -4);
 		kamereon ctrl = cham.AddComponent<kamereon>();
 		ctrl.beroPre = Build.Tongue();
@@ -231,9 +225,9 @@ public class TrapTests
 		Assert.Equal(ctrl.NOBI, ctrl.state);
 		Assert.Equal(4, ctrl.tagetDistance, 3);
 		Assert.Equal(-47, GameObject.Find("frogBero/bero/frogbero").transform.position.y);
-		RunUntil(() => ctrl.state == ctrl.NOBIEND, 0.25f);
+		Play.RunUntil(() => ctrl.state == ctrl.NOBIEND, 0.25f);
 		Play.Near(new Vector3(0, 0, -8), Play.At("frogBero/frogberosaki"), 0.1f);
-		RunUntil(() => ctrl.state == ctrl.INIT, 0.55f);
+		Play.RunUntil(() => ctrl.state == ctrl.INIT, 0.55f);
 		Host.Frame();
 		Assert.Null(GameObject.Find("frogBero"));
 	}

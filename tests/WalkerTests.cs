@@ -8,12 +8,6 @@ public class WalkerTests
 		return Play.Get<myCtrl>(name);
 	}
 
-	static void RunUntil(System.Func<bool> done, float seconds)
-	{
-		for (int i = (int)(seconds * 60); i > 0 && !done(); i--) Host.Frame();
-		Assert.True(done());
-	}
-
 	[Fact]
 	public void WalkerFollowsTheLinePointsAndWaitsAtTheEnd()
 	{
@@ -34,12 +28,12 @@ public class WalkerTests
 		myCtrl ari = Ari("ari0");
 		GameObject obj = ari.gameObject;
 		Program.Drag(0, -8, -3.5f, -4, -3.5f, 0, 0, 5);
-		RunUntil(() => ari.state == 7, 20);
+		Play.RunUntil(() => ari.state == 7, 20);
 		Assert.Equal(1, game.score);
 		Assert.Equal("openFusuma", GameObject.Find("suGoal").animation.lastPlayed);
 		Host.Frame();
 		Assert.True(obj.transform.localScale.x < 1);
-		RunUntil(() => !obj, 3);
+		Play.RunUntil(() => !obj, 3);
 	}
 
 	[Fact]
@@ -48,7 +42,7 @@ public class WalkerTests
 		main game = Play.Game();
 		myCtrl leader = Ari("ari0");
 		Program.Drag(0, -8, 3.5f, -4, 3.5f, 0, 0, 5);
-		RunUntil(() => GameObject.Find("ari1"), 10);
+		Play.RunUntil(() => GameObject.Find("ari1"), 10);
 		Assert.Equal(2, game.cntAri);
 		Host.Run(0.2f);
 		Assert.Null(GameObject.Find("help1"));
@@ -71,9 +65,7 @@ public class WalkerTests
 		Assert.Equal(1, Ari("ari1").waitTime);
 		Material look = GameObject.Find("ari0/body").renderer.sharedMaterial;
 		GameObject ari0 = GameObject.Find("ari0");
-		GameObject enemy = Scenes.Obj("enemy", null, 0, 0, -8);
-		enemy.tag = "enemy";
-		Scenes.Box(enemy, 0.5f, true);
+		Build.Tagged("enemy", "enemy", 0, -8);
 		Host.Run(2 / 60f);
 		Assert.False(ari0);
 		Assert.Same(look, GameObject.Find("deaddel/body").renderer.sharedMaterial);
@@ -96,7 +88,7 @@ public class WalkerTests
 			Scenes.Box(p, 1, true);
 		}
 		Program.Drag(0, -8, 4, -8);
-		RunUntil(() => GameObject.Find("deaddel"), 5);
+		Play.RunUntil(() => GameObject.Find("deaddel"), 5);
 		Play.Near(new Vector3(2.5f, 0, -7.4f), Play.At("deaddel"), 0.5f);
 	}
 
