@@ -161,14 +161,25 @@ public static class Scenes
 		door.playAutomatically = false;
 		door.AddClip(Clip("openFusuma", 0.5f, null), "openFusuma");
 
-		GameObject block = Obj("block", null, 0, 0, -2);
-		block.tag = "block";
-		Box(block, 1, false).size = new Vector3(4, 1, 1);
+		Block("block", 0, -2, 4, 1);
+		// Walls from the field's edge (x within 5.75, z -9.75 to 6.75, plus the player's half size)
+		// past the screen's, so the player's slide stops at them and no touch lands beyond.
+		Block("wallLeft", -8, -1.5f, 4, 25);
+		Block("wallRight", 8, -1.5f, 4, 25);
+		Block("wallTop", 0, 9, 20, 4);
+		Block("wallBottom", 0, -12, 20, 4);
 
 		Ari("ari0", 0, -8);
 		GameObject help = Obj("help1", null, 3.5f, 0, -1);
 		Sprite(help, "help");
 		Box(Obj("helpCol1", help), 1, true).gameObject.tag = "help";
+	}
+
+	static void Block(string name, float x, float z, float width, float depth)
+	{
+		GameObject block = Obj(name, null, x, 0, z);
+		block.tag = "block";
+		Box(block, 1, false).size = new Vector3(width, 1, depth);
 	}
 
 	// A walker: myCtrl, trigger box, houkouCenter/haPos/lookat and a walking body.

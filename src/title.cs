@@ -30,7 +30,7 @@ public class title : MonoBehaviour
 		if (flgAppWin) return;
 		cntShowBtn++;
 		if (GUI.Button(new Rect((Screen.width - 256) / 2, Screen.height / 2, 256, 128), startBtn)) rt.loadScene("game");
-		if (GUI.Button(new Rect((Screen.width - 256) / 2, Screen.height / 2 + 160, 256, 128), appBtn))
+		if (GUI.Button(new Rect((Screen.width - 256) / 2, Screen.height / 2 - 160, 256, 128), appBtn))
 		{
 			flgAppWin = true;
 			Instantiate(appWinPre);

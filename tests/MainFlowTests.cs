@@ -44,7 +44,7 @@ public class MainFlowTests
 	{
 		Play.Boot();
 		Screen.SetResolution(width, width * 3 / 2, false);
-		Play.Gui(width / 2, width * 3 / 4 + 200);
+		Play.Gui(width / 2, width * 3 / 4 - 100);
 		Host.Frame();
 		Assert.True(Play.Get<title>("titleScript").flgAppWin);
 		GameObject win = GameObject.Find("appWin(Clone)");
@@ -60,7 +60,7 @@ public class MainFlowTests
 	{
 		Play.Boot();
 		title ttl = Play.Get<title>("titleScript");
-		Play.Gui(320, 700);
+		Play.Gui(320, 380);
 		SystemInfo.operatingSystem = "Android OS 4.4";
 		Play.Gui(320, 300);
 		Assert.StartsWith("market://details?id=", Application.lastURL);
@@ -76,7 +76,7 @@ public class MainFlowTests
 		Assert.False(ttl.flgAppWin);
 		Assert.True(ttl.cntShowBtn <= 1);
 
-		Play.Gui(320, 700);
+		Play.Gui(320, 380);
 		Host.Key("escape", true);
 		Host.Run(0.3f);
 		Host.Key("escape", false);
@@ -122,14 +122,25 @@ public class MainFlowTests
 		Assert.False(game.flgHitBlock);
 	}
 
-	[Fact]
-	public void PlayerOutsideTheFieldIsPulledBackToItsEdge()
+	[Theory]
+	[InlineData(-6.6f, -8)]
+	[InlineData(6.6f, 0)]
+	[InlineData(0, 8.4f)]
+	[InlineData(2, -11.4f)]
+	public void FingerPastTheFieldsEdgeLeavesThePlayerInsideAndTheLineStops(float x, float z)
 	{
-		Play.Game();
-		GameObject.Find("touchPoint").transform.position = new Vector3(6.2f, 0, 6.9f);
-		GameObject.Find("player").transform.position = new Vector3(7, 0, 8);
-		Host.Frame();
-		Assert.Equal(new Vector3(5.75f, 0, 6.75f), Play.At("player"));
+		main game = Play.Game();
+		Play.Hold(x, z);
+		Host.Run(0.5f);
+		int laid = game.maxLine;
+		Vector3 stopped = Play.At("player");
+		Assert.InRange(stopped.x, -5.75f, 5.75f);
+		Assert.InRange(stopped.z, -9.75f, 6.75f);
+		Host.Run(0.3f);
+		Play.Release();
+		Host.Run(0.5f);
+		Assert.Equal(laid, game.maxLine);
+		Assert.Equal(stopped, Play.At("player"));
 	}
 
 	[Fact]
