@@ -53,7 +53,8 @@ public static class Program
 		Tap(new Vector2(Screen.width / 2, Screen.height / 2 - 64));
 		Run(1.5f);
 		main game = (main)GameObject.Find("gameScript").GetComponent(typeof(main));
-		int stage = game.rt.stage;
+		rootScript rt = game.rt;
+		int stage = rt.stage;
 		Console.WriteLine("stage: " + stage);
 		if (game.flgTutorial)
 		{
@@ -63,7 +64,6 @@ public static class Program
 		Drag(0, -8, 3.5f, -4, 3.5f, 0, 0, 5);
 		Console.WriteLine("line points laid: " + game.maxLine);
 		for (int i = 0; i < 60 * 60 && level == "game"; i++) Frame();
-		rootScript rt = (rootScript)GameObject.Find("rootScript").GetComponent(typeof(rootScript));
 		Console.WriteLine("score: " + rt.nowClearScore);
 		Console.WriteLine("saved hiScore" + stage + ": " + PlayerPrefs.GetInt("hiScore" + stage, 0));
 		Console.WriteLine("saved nowStage: " + PlayerPrefs.GetInt("nowStage", 1));

@@ -48,8 +48,6 @@ public class main : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Vector3 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		touchPos.y = 0;
 		if (flgTutorial)
 		{
 			if (Input.GetMouseButtonDown(0) && (bool)tutorialObj) tutorialObj.SendMessage("nextPage");
@@ -58,6 +56,8 @@ public class main : MonoBehaviour
 		if (Input.GetMouseButton(0))
 		{
 			// kabeHitter slides the player toward the finger and lays the line.
+			Vector3 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			touchPos.y = 0;
 			touchPosObj.transform.position = touchPos;
 		}
 		else if (Input.GetMouseButtonUp(0) && !flgHitBlock && Vector3.Distance(player.transform.position, touchPosObj.transform.position) > 0.5f)
@@ -113,7 +113,8 @@ public class main : MonoBehaviour
 		rt.nowClearScore = score;
 		if (score > 0)
 		{
-			if (score > PlayerPrefs.GetInt(RuntimeServices.op_Addition("hiScore", rt.stage), 0)) PlayerPrefs.SetInt(RuntimeServices.op_Addition("hiScore", rt.stage), score);
+			string hiScoreKey = RuntimeServices.op_Addition("hiScore", rt.stage);
+			if (score > PlayerPrefs.GetInt(hiScoreKey, 0)) PlayerPrefs.SetInt(hiScoreKey, score);
 			if (rt.stage < rt.maxStage) rt.stage++;
 		}
 		rt.loadScene("title");

@@ -18,7 +18,7 @@ public class MainFlowTests
 		Assert.Equal(0, rt.audio.volume);
 		Assert.Null(GameObject.Find("fadeOut"));
 		Host.Run(0.3f);
-		Assert.Equal("title", ((blackFade)GameObject.Find("fadeOut").GetComponent(typeof(blackFade))).loadName);
+		Assert.Equal("title", Play.Get<blackFade>("fadeOut").loadName);
 		Assert.Equal("boot", Application.loadedLevelName);
 		Host.Run(1);
 		Assert.Equal("title", Application.loadedLevelName);

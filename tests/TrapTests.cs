@@ -148,7 +148,7 @@ public class TrapTests
 		Assert.NotNull(GameObject.Find("explosion(Clone)"));
 	}
 
-	static GameObject Frog()
+	static frog Frog()
 	{
 		GameObject toad = Scenes.Obj("frog", null, 0, 0, -5);
 		frog ctrl = toad.AddComponent<frog>();
@@ -156,10 +156,10 @@ public class TrapTests
 		Scenes.Obj("ray", Scenes.Obj("head", toad), 0, 0, 1);
 		GameObject boss = Scenes.Obj("frogBody", toad);
 		boss.tag = "frog";
-		frogBossWalk walk = boss.AddComponent<frogBossWalk>();
+		boss.AddComponent<frogBossWalk>();
 		Scenes.Sprite(boss, "frog");
 		Scenes.Obj("houkouCenter", toad);
-		return toad;
+		return ctrl;
 	}
 
 	[Fact]
@@ -167,9 +167,8 @@ public class TrapTests
 	{
 		Play.Game();
 		Play.PlayerAside();
-		GameObject toad = Frog();
-		frog ctrl = (frog)toad.GetComponent(typeof(frog));
-		frogBossWalk walk = (frogBossWalk)GameObject.Find("frogBody").GetComponent(typeof(frogBossWalk));
+		frog ctrl = Frog();
+		frogBossWalk walk = Play.Get<frogBossWalk>("frogBody");
 		myCtrl ari = Play.Get<myCtrl>("ari0");
 
 		Host.Frame();
@@ -186,7 +185,7 @@ public class TrapTests
 		Host.Frame();
 		Assert.Equal(0, walk.renderer.material.mainTextureOffset.x);
 		Host.Run(0.3f);
-		Assert.True(Vector3.Distance(ari.transform.position, toad.transform.position) < 2);
+		Assert.True(Vector3.Distance(ari.transform.position, ctrl.transform.position) < 2);
 		Host.Run(0.3f);
 		Assert.Equal(ctrl.INIT, ctrl.state);
 		Assert.Null(GameObject.Find("frogBero"));
@@ -198,7 +197,7 @@ public class TrapTests
 	public void FrogHeadSweepsThirtyDegreesEachWay()
 	{
 		Host.Clear();
-		frog ctrl = (frog)Frog().GetComponent(typeof(frog));
+		frog ctrl = Frog();
 		float low = 0, high = 0;
 		for (int i = 0; i < 60 * 13; i++)
 		{

@@ -3,16 +3,11 @@ using Xunit;
 
 public class WalkerTests
 {
-	static myCtrl Ari(string name)
-	{
-		return Play.Get<myCtrl>(name);
-	}
-
 	[Fact]
 	public void WalkerFollowsTheLinePointsAndWaitsAtTheEnd()
 	{
 		main game = Play.Game();
-		myCtrl ari = Ari("ari0");
+		myCtrl ari = Play.Get<myCtrl>("ari0");
 		Program.Drag(0, -8, 3, -6);
 		Host.Run(4);
 		Assert.Equal(ari.WAIT, ari.state);
@@ -25,7 +20,7 @@ public class WalkerTests
 	public void WalkerAtTheGoalScoresOpensTheDoorShrinksAndIsGone()
 	{
 		main game = Play.Game();
-		myCtrl ari = Ari("ari0");
+		myCtrl ari = Play.Get<myCtrl>("ari0");
 		GameObject obj = ari.gameObject;
 		Program.Drag(0, -8, -3.5f, -4, -3.5f, 0, 0, 5);
 		Play.RunUntil(() => ari.state == 7, 20);
@@ -40,13 +35,13 @@ public class WalkerTests
 	public void HelperJoinsAndQueuesBehindTheLeader()
 	{
 		main game = Play.Game();
-		myCtrl leader = Ari("ari0");
+		myCtrl leader = Play.Get<myCtrl>("ari0");
 		Program.Drag(0, -8, 3.5f, -4, 3.5f, 0, 0, 5);
 		Play.RunUntil(() => GameObject.Find("ari1"), 10);
 		Assert.Equal(2, game.cntAri);
 		Host.Run(0.2f);
 		Assert.Null(GameObject.Find("help1"));
-		myCtrl helper = Ari("ari1");
+		myCtrl helper = Play.Get<myCtrl>("ari1");
 		Assert.Equal("ari", helper.tag);
 		Assert.Equal(1, helper.waitTime);
 		Assert.True(helper.nextNo > 0);
@@ -62,7 +57,7 @@ public class WalkerTests
 		Scenes.Ari("ari1", 3, -8);
 		Scenes.Obj("knife").tag = "buki";
 		Host.Run(0.1f);
-		Assert.Equal(1, Ari("ari1").waitTime);
+		Assert.Equal(1, Play.Get<myCtrl>("ari1").waitTime);
 		Material look = GameObject.Find("ari0/body").renderer.sharedMaterial;
 		GameObject ari0 = GameObject.Find("ari0");
 		Build.Tagged("enemy", "enemy", 0, -8);
@@ -71,7 +66,7 @@ public class WalkerTests
 		Assert.Same(look, GameObject.Find("deaddel/body").renderer.sharedMaterial);
 		Assert.Equal(new Vector3(0, 0, -8), Play.At("deaddel"));
 		Assert.Null(GameObject.Find("knife"));
-		Assert.Equal(0, Ari("ari1").waitTime);
+		Assert.Equal(0, Play.Get<myCtrl>("ari1").waitTime);
 		Assert.Equal(1, game.cntOutAri);
 	}
 
@@ -79,7 +74,7 @@ public class WalkerTests
 	public void GrownPitPullsTheWalkerInAndASmallOneIsPassed()
 	{
 		Play.Game();
-		myCtrl ari = Ari("ari0");
+		myCtrl ari = Play.Get<myCtrl>("ari0");
 		foreach (float[] pit in new[] { new[] { 1, -8, 0.4f }, new[] { 2.5f, -7.4f, 1 } })
 		{
 			GameObject p = Scenes.Obj("pit", null, pit[0], 0, pit[1]);

@@ -39,29 +39,32 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
 
+		// The object itself, or the one a component is on.
+		static GameObject GameObjectOf(Object obj)
+		{
+			return obj as GameObject ?? ((Component)obj).gameObject;
+		}
+
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			return Host.Clone(source, null, null);
+			return Host.Clone(GameObjectOf(original), null, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			return Host.Clone(source, position, rotation);
+			return Host.Clone(GameObjectOf(original), position, rotation);
 		}
 
 		// Takes effect at the end of the frame.
 		public static void Destroy(Object obj)
 		{
 			if (ReferenceEquals(obj, null)) return;
-			Host.destroyQueue.Add(obj as GameObject ?? ((Component)obj).gameObject);
+			Host.destroyQueue.Add(GameObjectOf(obj));
 		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			go.keep = true;
+			GameObjectOf(target).keep = true;
 		}
 	}
 

@@ -10,10 +10,9 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 
-		internal virtual bool Bounds(out Vector3 min, out Vector3 max)
+		internal virtual void Bounds(out Vector3 min, out Vector3 max)
 		{
 			min = max = Vector3.zero;
-			return false;
 		}
 	}
 
@@ -23,7 +22,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		internal override bool Bounds(out Vector3 min, out Vector3 max)
+		internal override void Bounds(out Vector3 min, out Vector3 max)
 		{
 			Vector3 s = transform.lossyScale;
 			Vector3 c = transform.position + Vector3.Scale(center, s);
@@ -31,7 +30,6 @@ namespace UnityEngine
 			h = new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z));
 			min = c - h;
 			max = c + h;
-			return true;
 		}
 	}
 
