@@ -186,7 +186,7 @@ public class ariCtrl : MonoBehaviour {
 		OnTrigger(col);
 	}
 	public void OnTrigger(Collider col){
-		if(state == BERO) return;
+		if(state == BERO || state == END) return;
 		if(col.gameObject.name == "suGoal"){
 			script.SendMessage("plusScore");
 			Instantiate(parStar,col.gameObject.transform.position,Quaternion.identity);

@@ -163,7 +163,7 @@ public class enemyCtrlChase : MonoBehaviour
 				if (this.state == GO || this.state == JIGOKU || this.state == RETURN)
 				{
 					int num = this.find();
-					if (num >= 0 && this.state == GO)
+					if (num >= 0 && this.state == WAIT)
 					{
 						// In GO a sighting has just switched to WAIT through findAni, so this
 						// frame does no movement.
@@ -188,6 +188,7 @@ public class enemyCtrlChase : MonoBehaviour
 						{
 							this.nextPos = this.foundPlayer.transform.position;
 							this.state = JIGOKU;
+							this.spd = 1;
 						}
 						if (this.state == JIGOKU)
 						{

@@ -128,10 +128,11 @@ public class enemyCtrlDash : MonoBehaviour {
     	if (state == NEXT){
     		setNextPos();
     	}else if(state == GO || state == RETURN){
+    		var wasGo = state == GO;
     		findHoukou = find();
     		// On a sighting in GO the coroutine has already taken over, so this frame's steering
     		// and movement are skipped; in RETURN the enemy keeps moving.
-    		if (findHoukou >=0 && state == GO) {return;}
+    		if (findHoukou >=0 && wasGo) {return;}
     		
     		var ugokY= Mathf.Atan2(nextPos.x -transform.position.x,nextPos.z- transform.position.z );
     		

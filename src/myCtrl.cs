@@ -370,7 +370,8 @@ public class myCtrl : MonoBehaviour
 		if (state == END) return;
 		setState(END);
 		// The walker is renamed and retagged before the others are renumbered, so the "ari" search
-		// below skips it and the queue indexes close the gap.
+		// below skips it and the queue indexes close the gap. The corpse takes the old name.
+		string myName = name;
 		name = "del";
 		tag = "del";
 		script.SendMessage("plusAri");
@@ -385,7 +386,7 @@ public class myCtrl : MonoBehaviour
 		if (txt == "enemy")
 		{
 			tmpAri = (GameObject)Instantiate(deadObj);
-			tmpAri.name = RuntimeServices.op_Addition("dead", name);
+			tmpAri.name = RuntimeServices.op_Addition("dead", myName);
 			((Component)tmpAri.transform.Find("body")).renderer.sharedMaterial = ((Component)transform.Find("body")).renderer.sharedMaterial;
 			tmpAri.transform.position = transform.position;
 			mainScript.delWithTag("buki");

@@ -49,6 +49,15 @@ public class AntTests
 		Assert.Equal(1, game.score);
 		Assert.Equal(new Vector3(0, 0, 5), Play.At("star(Clone)"));
 		Assert.False(ant.gameObject);
+
+		// A slow frame runs several physics steps, so the goal is touched again before Destroy.
+		ant = Build.Walker<ariCtrl>("ari0", 0, -8);
+		Build.Set(ant, "parStar", Scenes.Prefab(Scenes.Obj("star")));
+		Host.Frame();
+		ant.OnTrigger(GameObject.Find("suGoal").collider);
+		ant.OnTrigger(GameObject.Find("suGoal").collider);
+		Host.Frame();
+		Assert.Equal(2, game.score);
 	}
 
 	[Fact]

@@ -32,6 +32,13 @@ public class RootTests
 		Host.Run(1.05f);
 		Assert.Equal(1, rt.audio.volume);
 		Assert.Equal(0, rt.soundPm);
+
+		// Stopped time (time scale 0) doesn't stop the fade.
+		Time.timeScale = 0;
+		PlayerPrefs.SetInt("soundOn", 0);
+		rt.soundOnOff();
+		Host.Run(0.5f);
+		Assert.Equal(0.5f, rt.audio.volume, 1);
 	}
 
 	[Theory]

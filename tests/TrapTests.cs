@@ -109,7 +109,7 @@ public class TrapTests
 		Assert.True(ari);
 		Host.Run(0.5f);
 		Assert.False(ari);
-		Assert.NotNull(GameObject.Find("deaddel"));
+		Assert.NotNull(GameObject.Find("deadari0"));
 	}
 
 	static bomb Bomb(float z, float push)
@@ -144,7 +144,7 @@ public class TrapTests
 		Play.PlayerAside();
 		b = Bomb(-6.5f, -250);
 		Play.RunUntil(() => !b, 1);
-		Assert.NotNull(GameObject.Find("deaddel"));
+		Assert.NotNull(GameObject.Find("deadari0"));
 		Assert.NotNull(GameObject.Find("explosion(Clone)"));
 	}
 

@@ -63,8 +63,8 @@ public class WalkerTests
 		Build.Tagged("enemy", "enemy", 0, -8);
 		Host.Run(2 / 60f);
 		Assert.False(ari0);
-		Assert.Same(look, GameObject.Find("deaddel/body").renderer.sharedMaterial);
-		Assert.Equal(new Vector3(0, 0, -8), Play.At("deaddel"));
+		Assert.Same(look, GameObject.Find("deadari0/body").renderer.sharedMaterial);
+		Assert.Equal(new Vector3(0, 0, -8), Play.At("deadari0"));
 		Assert.Null(GameObject.Find("knife"));
 		Assert.Equal(0, Play.Get<myCtrl>("ari1").waitTime);
 		Assert.Equal(1, game.cntOutAri);
@@ -83,8 +83,8 @@ public class WalkerTests
 			Scenes.Box(p, 1, true);
 		}
 		Program.Drag(0, -8, 4, -8);
-		Play.RunUntil(() => GameObject.Find("deaddel"), 5);
-		Play.Near(new Vector3(2.5f, 0, -7.4f), Play.At("deaddel"), 0.5f);
+		Play.RunUntil(() => GameObject.Find("deadari0"), 5);
+		Play.Near(new Vector3(2.5f, 0, -7.4f), Play.At("deadari0"), 0.5f);
 	}
 
 	[Fact]

@@ -49,7 +49,7 @@ namespace UnityEngine
 			contacts.Clear();
 			frameCount = 0;
 			Time.now = 0;
-			Time.deltaTime = 0;
+			Time.deltaTime = Time.unscaledDeltaTime = 0;
 			Time.timeScale = 1;
 			Input.held = Input.wasHeld = false;
 			Input.keys.Clear();
@@ -78,6 +78,7 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.deltaTime = dt * Time.timeScale;
+			Time.unscaledDeltaTime = dt;
 			Time.now += Time.deltaTime;
 			foreach (Component c in Live()) Awake(c);
 			foreach (Component c in Live())

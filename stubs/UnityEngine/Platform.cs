@@ -113,6 +113,7 @@ namespace UnityEngine
 	{
 		internal static double now;
 		public static float deltaTime;
+		public static float unscaledDeltaTime;
 		public static float timeScale = 1;
 		public static float time { get { return (float)now; } }
 	}
