@@ -179,7 +179,7 @@ using System.Collections;
 		{
 			// Moves volume by soundPm per unscaled second, so the fade speed stays the same when
 			// the game is slowed or stopped. The fade takes about one second from 0 to 1.
-			audio.volume = audio.volume + soundPm * Time.unscaledDeltaTime * 0.1f * 10;
+			audio.volume = audio.volume + soundPm * Time.unscaledDeltaTime;
 			// The fade stops once the volume reaches either end; AudioSource clamps volume to
 			// 0..1, so the check ends the fade at the boundary.
 			if( audio.volume <= 0 || !(audio.volume < 1) )
