@@ -41,8 +41,7 @@ public class XMLNode : Boo.Lang.Hash
 			if (list_node_required == true)
 			{
 				object next_node = list[UnityScript.Lang.UnityBuiltins.parseInt(pathComponents[i])];
-				// A list element that is not already an XMLNode is coerced into one.
-				node = ( (next_node is XMLNode) ? (XMLNode)next_node : (XMLNode)Boo.Lang.Runtime.RuntimeServices.Coerce(next_node, typeof(XMLNode)) );
+				node = (XMLNode)next_node;
 				rsvalue = next_node;
 				list_node_required = false;
 			} 

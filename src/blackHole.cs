@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -55,7 +54,7 @@ public class blackHole : MonoBehaviour
         // Needs children body/parin0/par through body/parin7; a missing one throws.
         while (i <= 7)
         {
-            gameObject = transform.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("body/parin", (object)i), "/par")).gameObject;
+            gameObject = transform.Find("body/parin" + i + "/par").gameObject;
             gameObject.particleEmitter.minEmission = num * 0.5f;
             gameObject.particleEmitter.maxEmission = num;
             i++;

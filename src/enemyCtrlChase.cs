@@ -2,7 +2,6 @@ using System;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -178,7 +177,7 @@ public class enemyCtrlChase : MonoBehaviour
 							// starts the return along the newest trail marker.
 							if (this.notFoundTime > 3)
 							{
-								this.nextObj = GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.name, "_returnLine"), this.cntReturn));
+								this.nextObj = GameObject.Find(this.name + "_returnLine" + this.cntReturn);
 								this.nextPos = this.nextObj.transform.position;
 								this.state = RETURN;
 								this.spd = 1.5f;
@@ -199,7 +198,7 @@ public class enemyCtrlChase : MonoBehaviour
 							{
 								this.cntReturn++;
 								this.lastReturnObj = (GameObject) Instantiate(this.returnObj, this.transform.position, Quaternion.identity);
-								this.lastReturnObj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.name, "_returnLine"), this.cntReturn);
+								this.lastReturnObj.name = this.name + "_returnLine" + this.cntReturn;
 								this.lastReturnObj.tag = "enemyreturnline";
 							}
 						}
@@ -276,7 +275,7 @@ public class enemyCtrlChase : MonoBehaviour
 		{
 			// Markers are taken back in reverse order. Only the one with the current highest
 			// number is accepted.
-			if (col.gameObject.name == RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.name, "_returnLine"), this.cntReturn))
+			if (col.gameObject.name == this.name + "_returnLine" + this.cntReturn)
 			{
 				// Destroy takes effect later, so the name and tag are changed first to keep
 				// GameObject.Find from returning this marker again.
@@ -286,7 +285,7 @@ public class enemyCtrlChase : MonoBehaviour
 				this.cntReturn--;
 				if (this.cntReturn >= 0)
 				{
-					this.lastReturnObj = this.nextObj = GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.name, "_returnLine"), this.cntReturn));
+					this.lastReturnObj = this.nextObj = GameObject.Find(this.name + "_returnLine" + this.cntReturn);
 					this.nextPos = this.nextObj.transform.position;
 				}
 				else
@@ -300,7 +299,7 @@ public class enemyCtrlChase : MonoBehaviour
 		}
 		else
 		{
-			if (col.gameObject.name == RuntimeServices.op_Addition("route", this.nextNo) && this.state == GO)
+			if (col.gameObject.name == "route" + this.nextNo && this.state == GO)
 			{
 				this.nextNo++;
 				// The route wraps from routeMaxNo back to routeMinNo.
@@ -341,7 +340,7 @@ public class enemyCtrlChase : MonoBehaviour
 	
 	public virtual void setNextPos()
 	{
-		this.nextObj = GameObject.Find(RuntimeServices.op_Addition("route", this.nextNo));
+		this.nextObj = GameObject.Find("route" + this.nextNo);
 		this.nextPos = this.nextObj.transform.position;
 		this.state = GO;
 	}
@@ -355,12 +354,7 @@ public class enemyCtrlChase : MonoBehaviour
 		// order +45 to -45, or -1 if no ray hit.
 		while (num < this.findPos.length)
 		{
-			object obj;
-			if (!((obj = this.findPos[num]) is GameObject))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-			}
-			GameObject gameObject = (GameObject) obj;
+			GameObject gameObject = (GameObject) this.findPos[num];
 			Vector3 vector = gameObject.transform.position - this.transform.position;
 			Debug.DrawRay(this.transform.position, vector, Color.yellow);
 			// Sight range is 10 units, and only colliders tagged "ari" count as the player.
@@ -388,7 +382,7 @@ public class enemyCtrlChase : MonoBehaviour
 		this.state = WAIT;
 		this.cntReturn = 0;
 		this.lastReturnObj = (GameObject) Instantiate(this.returnObj, this.transform.position, Quaternion.identity);
-		this.lastReturnObj.name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.name, "_returnLine"), this.cntReturn);
+		this.lastReturnObj.name = this.name + "_returnLine" + this.cntReturn;
 		this.lastReturnObj.tag = "enemyreturnline";
 		Instantiate(this.bikkuriObj, this.transform.position, Quaternion.identity);
 		yield return new WaitForSeconds(0.25f);

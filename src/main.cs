@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /*
@@ -71,7 +70,7 @@ public class main : MonoBehaviour
 	public virtual void line1to2(Vector3 p)
 	{
 		GameObject ln = (GameObject)Instantiate(linePre, p, Quaternion.identity);
-		ln.name = RuntimeServices.op_Addition("line", maxLine);
+		ln.name = "line" + maxLine;
 		maxLine++;
 		foreach (GameObject ari in GameObject.FindGameObjectsWithTag("ari")) ari.SendMessage("setMaxNo", maxLine);
 	}
@@ -113,7 +112,7 @@ public class main : MonoBehaviour
 		rt.nowClearScore = score;
 		if (score > 0)
 		{
-			string hiScoreKey = RuntimeServices.op_Addition("hiScore", rt.stage);
+			string hiScoreKey = "hiScore" + rt.stage;
 			if (score > PlayerPrefs.GetInt(hiScoreKey, 0)) PlayerPrefs.SetInt(hiScoreKey, score);
 			if (rt.stage < rt.maxStage) rt.stage++;
 		}
@@ -123,7 +122,7 @@ public class main : MonoBehaviour
 	public virtual void getHelp(GameObject col)
 	{
 		helpAri = (GameObject)Instantiate(ariPre, col.transform.position, Quaternion.identity);
-		helpAri.name = RuntimeServices.op_Addition("ari", getLastAri() + 1);
+		helpAri.name = "ari" + (getLastAri() + 1);
 		helpAri.tag = "ari";
 		cntAri++;
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -98,7 +97,7 @@ public class myCtrl : MonoBehaviour
 		if (!(waitTime < 0))
 		{
 			maxNo = mainScript.maxLine;
-			nextObj = GameObject.Find(RuntimeServices.op_Addition("line", nextNo));
+			nextObj = GameObject.Find("line" + nextNo);
 			if ((bool)nextObj)
 			{
 				nextObj.collider.enabled = true;
@@ -241,14 +240,14 @@ public class myCtrl : MonoBehaviour
 				nearJigokuObj = col.gameObject;
 				setNextPos(false);
 			}
-			else if (col.gameObject.name == RuntimeServices.op_Addition("line", nextNo) && state != WAIT)
+			else if (col.gameObject.name == "line" + nextNo && state != WAIT)
 			{
 				// The last walker clears the line point walkSpace * 6 behind it. The point is
 				// renamed and retagged first, so name and tag lookups made this frame no longer
 				// find it.
-				if (name == RuntimeServices.op_Addition("ari", mainScript.getLastAri()))
+				if (name == "ari" + mainScript.getLastAri())
 				{
-					tmpObj = GameObject.Find(RuntimeServices.op_Addition("line", nextNo - walkSpace * 6));
+					tmpObj = GameObject.Find("line" + (nextNo - walkSpace * 6));
 					if ((bool)tmpObj)
 					{
 						tmpObj.name = "del";
@@ -273,7 +272,7 @@ public class myCtrl : MonoBehaviour
 				// Takes the part of the name after its first seven characters, so the helper name
 				// must be longer than seven characters.
 				tmpStr = col.gameObject.name.Substring(7);
-				objDel = GameObject.Find(RuntimeServices.op_Addition("help", tmpStr));
+				objDel = GameObject.Find("help" + tmpStr);
 				if ((bool)objDel) objDel.name = "del";
 				Destroy(objDel);
 				col.enabled = false;
@@ -315,9 +314,9 @@ public class myCtrl : MonoBehaviour
 					ua.SendMessageUpwards("set1stNextLine", nextNo);
 				}
 			}
-			if ((bool)GameObject.Find(RuntimeServices.op_Addition("line", nextNo)))
+			if ((bool)GameObject.Find("line" + nextNo))
 			{
-				nextObj = GameObject.Find(RuntimeServices.op_Addition("line", nextNo));
+				nextObj = GameObject.Find("line" + nextNo);
 				nextObj.collider.enabled = true;
 				setState(GO);
 			}
@@ -353,10 +352,10 @@ public class myCtrl : MonoBehaviour
 		nextNo = n;
 		// The number is clamped down to the nearest line point that still exists. The 0.1 s wait
 		// lets destroyed points disappear first.
-		for (int tmpCnt = nextNo; tmpCnt >= 0; tmpCnt--) if ((bool)GameObject.Find(RuntimeServices.op_Addition("line", tmpCnt)))
+		for (int tmpCnt = nextNo; tmpCnt >= 0; tmpCnt--) if ((bool)GameObject.Find("line" + tmpCnt))
 		{
 			nextNo = tmpCnt;
-			nextObj = GameObject.Find(RuntimeServices.op_Addition("line", nextNo));
+			nextObj = GameObject.Find("line" + nextNo);
 			nextObj.collider.enabled = true;
 			nextPos = nextObj.transform.position;
 			break;
@@ -386,7 +385,7 @@ public class myCtrl : MonoBehaviour
 		if (txt == "enemy")
 		{
 			tmpAri = (GameObject)Instantiate(deadObj);
-			tmpAri.name = RuntimeServices.op_Addition("dead", myName);
+			tmpAri.name = "dead" + myName;
 			((Component)tmpAri.transform.Find("body")).renderer.sharedMaterial = ((Component)transform.Find("body")).renderer.sharedMaterial;
 			tmpAri.transform.position = transform.position;
 			mainScript.delWithTag("buki");

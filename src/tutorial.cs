@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -71,12 +70,7 @@ public class tutorial : MonoBehaviour
         else
         {
             GUITexture guiTexture = transform.Find("txt").gameObject.guiTexture;
-            object obj = hz[cntTutorial];
-            if (!(obj is Texture))
-            {
-                obj = RuntimeServices.Coerce(obj, typeof(Texture));
-            }
-            guiTexture.texture = ((Texture)obj);
+            guiTexture.texture = (Texture)hz[cntTutorial];
         }
         // Runs on both paths, so each call shows the current page and moves on to the next one.
         cntTutorial++;

@@ -10,22 +10,3 @@ namespace Boo.Lang
 	{
 	}
 }
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		// UnityScript's "text" + value: the string and the value joined into a string.
-		public static string op_Addition(string lhs, object rhs)
-		{
-			return lhs + rhs;
-		}
-
-		// The value, converted to the type.
-		public static object Coerce(object value, Type toType)
-		{
-			if (value == null || toType.IsInstanceOfType(value)) return value;
-			return Convert.ChangeType(value, toType);
-		}
-	}
-}
