@@ -161,8 +161,8 @@ public class enemyCtrlChase : MonoBehaviour
 			{
 				if (this.state == GO || this.state == JIGOKU || this.state == RETURN)
 				{
-					int num = this.find();
-					if (num >= 0 && this.state == WAIT)
+					int findNo = this.find();
+					if (findNo >= 0 && this.state == WAIT)
 					{
 						// In GO a sighting has just switched to WAIT through findAni, so this
 						// frame does no movement.
@@ -170,7 +170,7 @@ public class enemyCtrlChase : MonoBehaviour
 					}
 					if (this.state == JIGOKU || this.state == RETURN)
 					{
-						if (num == -1)
+						if (findNo == -1)
 						{
 							this.notFoundTime += Time.deltaTime;
 							// Losing sight for more than three seconds of accumulated frame time
@@ -205,41 +205,41 @@ public class enemyCtrlChase : MonoBehaviour
 					}
 					// While the player is visible, the enemy keeps moving even inside the 0.5
 					// arrival radius.
-					if (num != -1 || Vector3.Distance(this.transform.position, this.nextPos) >= 0.5f)
+					if (findNo != -1 || Vector3.Distance(this.transform.position, this.nextPos) >= 0.5f)
 					{
 						// Atan2(x, z) gives the yaw from +z to the target. It is wrapped into
 						// [-pi, pi] so the difference below takes the short way round.
-						float num2 = Mathf.Atan2(this.nextPos.x - this.transform.position.x, this.nextPos.z - this.transform.position.z);
-						if (num2 < -3.14159274f)
+						float myAngC = Mathf.Atan2(this.nextPos.x - this.transform.position.x, this.nextPos.z - this.transform.position.z);
+						if (myAngC < -Mathf.PI)
 						{
-							num2 += 6.28318548f;
+							myAngC += Mathf.PI * 2;
 						}
-						if (num2 > 3.14159274f)
+						if (myAngC > Mathf.PI)
 						{
-							num2 -= 6.28318548f;
+							myAngC -= Mathf.PI * 2;
 						}
 						// The forward direction is the vector from lookat to haPos. Its length
 						// also scales the movement speed.
-						Vector3 position = this.haPos.transform.position - this.lookat.transform.position;
-						float num3 = Mathf.Atan2(position.x, position.z);
-						float num4 = num3 - num2;
-						if (num4 < -3.14159274f)
+						Vector3 lookDif = this.haPos.transform.position - this.lookat.transform.position;
+						float myAngD = Mathf.Atan2(lookDif.x, lookDif.z);
+						float myAngE = myAngD - myAngC;
+						if (myAngE < -Mathf.PI)
 						{
-							num4 += 6.28318548f;
+							myAngE += Mathf.PI * 2;
 						}
-						if (num4 > 3.14159274f)
+						if (myAngE > Mathf.PI)
 						{
-							num4 -= 6.28318548f;
+							myAngE -= Mathf.PI * 2;
 						}
 						// The turn rate is proportional to the angle error. For example, an error
 						// of 0.5 rad with spd 0.5 and dt 0.02 gives 0.5*0.02*0.5*800 = 4 degrees
 						// this frame.
-						this.houkou.transform.Rotate(new Vector3(0f, -num4 * Time.deltaTime * this.spd * 800f, 0f));
-						this.transform.position += position * Time.deltaTime * this.spd;
-						Vector3 position2 = this.body.transform.position;
+						this.houkou.transform.Rotate(new Vector3(0f, -myAngE * Time.deltaTime * this.spd * 800f, 0f));
+						this.transform.position += lookDif * Time.deltaTime * this.spd;
+						Vector3 bodyPos = this.body.transform.position;
 						// The body height is tied to depth. For example, z = 10 gives y = -60.
-						position2.y = -this.transform.position.z - 50f;
-						this.body.transform.position = position2;
+						bodyPos.y = -this.transform.position.z - 50f;
+						this.body.transform.position = bodyPos;
 						this.ariMatTimer += Time.deltaTime;
 						if (this.ariMatTimer > 0.1f)
 						{
@@ -347,22 +347,22 @@ public class enemyCtrlChase : MonoBehaviour
 	
 	public virtual int find()
 	{
-		int num = 0;
+		int i = 0;
 		RaycastHit raycastHit = default(RaycastHit);
 		int result = -1;
 		// Every ray is cast even after a hit. The returned index is the last hitting entry in the
 		// order +45 to -45, or -1 if no ray hit.
-		while (num < this.findPos.length)
+		while (i < this.findPos.length)
 		{
-			GameObject gameObject = (GameObject) this.findPos[num];
-			Vector3 vector = gameObject.transform.position - this.transform.position;
-			Debug.DrawRay(this.transform.position, vector, Color.yellow);
+			GameObject findObj = (GameObject) this.findPos[i];
+			Vector3 findVec = findObj.transform.position - this.transform.position;
+			Debug.DrawRay(this.transform.position, findVec, Color.yellow);
 			// Sight range is 10 units, and only colliders tagged "ari" count as the player.
-			if (Physics.Raycast(this.transform.position, vector, out raycastHit, 10f) && raycastHit.collider.gameObject.tag == "ari")
+			if (Physics.Raycast(this.transform.position, findVec, out raycastHit, 10f) && raycastHit.collider.gameObject.tag == "ari")
 			{
 				this.foundPlayer = raycastHit.collider.gameObject;
 				this.nextPos = this.foundPlayer.transform.position;
-				result = num;
+				result = i;
 				if (this.state == GO)
 				{
 					// The coroutine runs up to its first yield at once, so the state becomes WAIT
@@ -372,7 +372,7 @@ public class enemyCtrlChase : MonoBehaviour
 				}
 				this.notFoundTime = 0;
 			}
-			num++;
+			i++;
 		}
 		return result;
 	}
