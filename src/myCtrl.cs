@@ -75,10 +75,10 @@ public class myCtrl : MonoBehaviour
 			waitTime += 1;
 		}
 		script = GameObject.Find("gameScript");
-		haPos = ((Component)transform.Find("houkouCenter/haPos")).gameObject;
-		lookat = ((Component)transform.Find("houkouCenter/haPos/lookat")).gameObject;
-		body = ((Component)transform.Find("body")).gameObject;
-		houkou = ((Component)transform.Find("houkouCenter")).gameObject;
+		haPos = transform.Find("houkouCenter/haPos").gameObject;
+		lookat = transform.Find("houkouCenter/haPos/lookat").gameObject;
+		body = transform.Find("body").gameObject;
+		houkou = transform.Find("houkouCenter").gameObject;
 		mainScript = (main)script.GetComponent(typeof(main));
 		bodyScript = (walk)body.GetComponent(typeof(walk));
 		spd = 1.75f;
@@ -94,11 +94,11 @@ public class myCtrl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (!(waitTime < 0))
+		if (waitTime >= 0)
 		{
 			maxNo = mainScript.maxLine;
 			nextObj = GameObject.Find("line" + nextNo);
-			if ((bool)nextObj)
+			if (nextObj)
 			{
 				nextObj.collider.enabled = true;
 			}
@@ -106,7 +106,7 @@ public class myCtrl : MonoBehaviour
 		// Once the walker is within waitTime * walkSpace points of the last drawn point it waits,
 		// so walkers queue at walkSpace line points apart. Example: maxNo 20, waitTime 2,
 		// walkSpace 5 means it waits once nextNo reaches 10.
-		if (!(nextNo < maxNo - waitTime * walkSpace))
+		if (nextNo >= maxNo - waitTime * walkSpace)
 		{
 			setState(WAIT);
 			bodyScript.flgAni = false;
@@ -129,63 +129,50 @@ public class myCtrl : MonoBehaviour
 		}
 		else if (state == GO || state == JIGOKU || state == GOAL)
 		{
-			float dsts;
-			float beta;
-			Vector3 vec;
-			float beta2;
-			float def;
-			Vector3 houkouPos;
-			float hitodePosY;
-			Vector3 humanPos;
 			// A follower that has not yet reached the leader's start point turns to face its next
 			// line object and does not move. The 180 degree flip matches the reversed heading that
 			// the steering code below uses.
-			if (!(waitTime <= 0) && !(nextNo1st - waitTime * walkSpace >= nextNo) && state == GO)
+			if (waitTime > 0 && nextNo1st - waitTime * walkSpace < nextNo && state == GO)
 			{
-				if ((bool)nextObj) nextPos = nextObj.transform.position; else return;
+				if (nextObj) nextPos = nextObj.transform.position; else return;
 				houkou.transform.LookAt(nextObj.transform);
-				float tmpKakudo;
-				tmpKakudo = houkou.transform.eulerAngles.y + 180;
-				Vector3 tmpVec;
-				tmpVec = houkou.transform.eulerAngles;
-				tmpVec.y = tmpKakudo;
-				houkou.transform.eulerAngles = tmpVec;
+				Vector3 houkouAngles = houkou.transform.eulerAngles;
+				houkouAngles.y += 180;
+				houkou.transform.eulerAngles = houkouAngles;
 			}
 			else
 			{
-				dsts = Vector3.Distance(transform.position, nextPos);
+				float dsts = Vector3.Distance(transform.position, nextPos);
 				lastDsts = dsts;
 				// Both angles are wrapped into [-pi, pi] so the turn always takes the shorter way
 				// round.
-				beta = Mathf.Atan2(nextPos.x - transform.position.x, nextPos.z - transform.position.z);
-				if (!(beta >= -3.1415927f)) beta += 6.2831855f;
-				if (!(beta <= 3.1415927f)) beta -= 6.2831855f;
-				vec = haPos.transform.position - lookat.transform.position;
-				beta2 = Mathf.Atan2(vec.x, vec.z);
-				def = beta2 - beta;
-				if (!(def >= -3.1415927f)) def += 6.2831855f;
-				if (!(def <= 3.1415927f)) def -= 6.2831855f;
+				float beta = Mathf.Atan2(nextPos.x - transform.position.x, nextPos.z - transform.position.z);
+				if (beta < -Mathf.PI) beta += Mathf.PI * 2;
+				if (beta > Mathf.PI) beta -= Mathf.PI * 2;
+				Vector3 vec = haPos.transform.position - lookat.transform.position;
+				float beta2 = Mathf.Atan2(vec.x, vec.z);
+				float def = beta2 - beta;
+				if (def < -Mathf.PI) def += Mathf.PI * 2;
+				if (def > Mathf.PI) def -= Mathf.PI * 2;
 				houkou.transform.Rotate(new Vector3(0, -def * Time.deltaTime * spd * 800, 0));
 				// The walker moves along its own facing (haPos minus lookat), not straight at
 				// nextPos. Steering toward the target is done only by the rotation above.
 				transform.position = transform.position + vec * Time.deltaTime * spd;
 				// The body's y follows the negated z of the walker, offset by -50, so sprites
 				// nearer the front draw at a different depth.
-				houkouPos = - transform.position;
-				hitodePosY = houkouPos.z - 50;
-				humanPos = body.transform.position;
-				humanPos.y = hitodePosY;
-				body.transform.position = humanPos;
-				if ((bool)nearJigokuObj && !(Vector3.Distance(transform.position, nearJigokuObj.transform.position) >= 0.5f))
+				Vector3 bodyPos = body.transform.position;
+				bodyPos.y = -transform.position.z - 50;
+				body.transform.position = bodyPos;
+				if (nearJigokuObj && Vector3.Distance(transform.position, nearJigokuObj.transform.position) < 0.5f)
 				{
 					dstry("enemy");
 				}
 				// In the goal state the walker shrinks each frame and is destroyed once it is
 				// within 0.3 of the goal.
-				if (state == GOAL) if (!(dsts >= 0.3f)) Destroy(gameObject); else transform.localScale = transform.localScale - transform.localScale * Time.deltaTime;
+				if (state == GOAL) if (dsts < 0.3f) Destroy(gameObject); else transform.localScale = transform.localScale - transform.localScale * Time.deltaTime;
 			}
 		}
-		else if (state == BERO) if ((bool)GameObject.Find("frogberosaki")) transform.position = GameObject.Find("frogberosaki").transform.position; else dstry("enemy");
+		else if (state == BERO) if (GameObject.Find("frogberosaki")) transform.position = GameObject.Find("frogberosaki").transform.position; else dstry("enemy");
 	}
 
 	public virtual void OnTriggerEnter(Collider col)
@@ -213,10 +200,6 @@ public class myCtrl : MonoBehaviour
 		// BERO and GOAL are final states. setState refuses to leave them, so contacts are ignored
 		// from then on.
 		if (state == BERO || state == GOAL) return;
-		GameObject tmpObj;
-		string tmpStr;
-		GameObject objDel;
-		GameObject[] frogArray;
 		if (col.gameObject.name == "suGoal" && state != GOAL)
 		{
 			col.gameObject.SendMessage("openFusuma");
@@ -229,14 +212,11 @@ public class myCtrl : MonoBehaviour
 		}
 		else
 		{
-			int tmpCnt;
-			GameObject[] frogArray_t;
-			int frogArrayCnt;
 			if (col.gameObject.tag == "arijigoku")
 			{
 				// A pit with a local scale below 0.5 is ignored, so only grown pits pull walkers
 				// in.
-				if (col.gameObject.tag == "arijigoku") if (!(col.gameObject.transform.localScale.x >= 0.5f)) return;
+				if (col.gameObject.tag == "arijigoku") if (col.gameObject.transform.localScale.x < 0.5f) return;
 				nearJigokuObj = col.gameObject;
 				setNextPos(false);
 			}
@@ -247,17 +227,17 @@ public class myCtrl : MonoBehaviour
 				// find it.
 				if (name == "ari" + mainScript.getLastAri())
 				{
-					tmpObj = GameObject.Find("line" + (nextNo - walkSpace * 6));
-					if ((bool)tmpObj)
+					GameObject oldLine = GameObject.Find("line" + (nextNo - walkSpace * 6));
+					if (oldLine)
 					{
-						tmpObj.name = "del";
-						tmpObj.tag = "del";
-						Destroy(tmpObj);
+						oldLine.name = "del";
+						oldLine.tag = "del";
+						Destroy(oldLine);
 					}
 				}
 				if (nextNo < maxNo)
 				{
-					((Component)col.gameObject.transform.Find("line/cube")).renderer.enabled = false;
+					col.gameObject.transform.Find("line/cube").renderer.enabled = false;
 					nextNo++;
 					setNextPos(true);
 				}
@@ -271,9 +251,9 @@ public class myCtrl : MonoBehaviour
 			{
 				// Takes the part of the name after its first seven characters, so the helper name
 				// must be longer than seven characters.
-				tmpStr = col.gameObject.name.Substring(7);
-				objDel = GameObject.Find("help" + tmpStr);
-				if ((bool)objDel) objDel.name = "del";
+				string hNo = col.gameObject.name.Substring(7);
+				GameObject objDel = GameObject.Find("help" + hNo);
+				if (objDel) objDel.name = "del";
 				Destroy(objDel);
 				col.enabled = false;
 				script.SendMessageUpwards("getHelp", col.gameObject);
@@ -282,10 +262,7 @@ public class myCtrl : MonoBehaviour
 			}
 			else if (col.gameObject.name == "frogbero" || col.gameObject.name == "frogberosaki")
 			{
-				frogArray_t = GameObject.FindGameObjectsWithTag("frog");
-				tmpCnt = 0;
-				frogArray = frogArray_t;
-				for (frogArrayCnt = frogArray.Length; tmpCnt < frogArrayCnt; tmpCnt++) frogArray[tmpCnt].SendMessage("getCat");
+				foreach (GameObject frogObj in GameObject.FindGameObjectsWithTag("frog")) frogObj.SendMessage("getCat");
 				setState(BERO);
 			}
 		}
@@ -299,22 +276,19 @@ public class myCtrl : MonoBehaviour
 	public virtual void setNextPos(bool flg)
 	{
 		lastDsts = 999;
-		GameObject[] tmpAri;
-		GameObject ua;
 		if (flg)
 		{
-			tmpAri = GameObject.FindGameObjectsWithTag("ari");
+			GameObject[] tmpAri = GameObject.FindGameObjectsWithTag("ari");
 			// Only the leader (waitTime 0) broadcasts its next point, so followers know where the
 			// leader started.
 			if (waitTime == 0)
 			{
-				foreach (GameObject ua_o2 in tmpAri)
+				foreach (GameObject ua in tmpAri)
 				{
-					ua = ua_o2;
 					ua.SendMessageUpwards("set1stNextLine", nextNo);
 				}
 			}
-			if ((bool)GameObject.Find("line" + nextNo))
+			if (GameObject.Find("line" + nextNo))
 			{
 				nextObj = GameObject.Find("line" + nextNo);
 				nextObj.collider.enabled = true;
@@ -327,7 +301,7 @@ public class myCtrl : MonoBehaviour
 			nextObj = nearJigokuObj;
 			setState(GO);
 		}
-		if ((bool)nextObj) nextPos = nextObj.transform.position;
+		if (nextObj) nextPos = nextObj.transform.position;
 	}
 
 	public virtual void setMaxToNow()
@@ -352,7 +326,7 @@ public class myCtrl : MonoBehaviour
 		nextNo = n;
 		// The number is clamped down to the nearest line point that still exists. The 0.1 s wait
 		// lets destroyed points disappear first.
-		for (int tmpCnt = nextNo; tmpCnt >= 0; tmpCnt--) if ((bool)GameObject.Find("line" + tmpCnt))
+		for (int tmpCnt = nextNo; tmpCnt >= 0; tmpCnt--) if (GameObject.Find("line" + tmpCnt))
 		{
 			nextNo = tmpCnt;
 			nextObj = GameObject.Find("line" + nextNo);
@@ -374,20 +348,18 @@ public class myCtrl : MonoBehaviour
 		name = "del";
 		tag = "del";
 		script.SendMessage("plusAri");
-		GameObject tmpAri = null;
 		int tmpCnt = 0;
 		foreach (GameObject ari in GameObject.FindGameObjectsWithTag("ari"))
 		{
-			tmpAri = ari;
-			tmpAri.SendMessageUpwards("changeMyNo", tmpCnt);
+			ari.SendMessageUpwards("changeMyNo", tmpCnt);
 			tmpCnt++;
 		}
 		if (txt == "enemy")
 		{
-			tmpAri = (GameObject)Instantiate(deadObj);
-			tmpAri.name = "dead" + myName;
-			((Component)tmpAri.transform.Find("body")).renderer.sharedMaterial = ((Component)transform.Find("body")).renderer.sharedMaterial;
-			tmpAri.transform.position = transform.position;
+			GameObject corpse = (GameObject)Instantiate(deadObj);
+			corpse.name = "dead" + myName;
+			corpse.transform.Find("body").renderer.sharedMaterial = transform.Find("body").renderer.sharedMaterial;
+			corpse.transform.position = transform.position;
 			mainScript.delWithTag("buki");
 		}
 		else if (txt == "goal")
