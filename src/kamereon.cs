@@ -37,17 +37,16 @@ public class kamereon : MonoBehaviour
 		this.state = this.INIT;
 		this.pm = 1;
 		this.tagetDistance = 0;
-		this.houkouCenter = (GameObject)this.transform.Find("houkouCenter").gameObject;
-		this.houkou = (GameObject)this.transform.Find("houkouCenter/houkou").gameObject;
+		this.houkouCenter = this.transform.Find("houkouCenter").gameObject;
+		this.houkou = this.transform.Find("houkouCenter/houkou").gameObject;
 	}
 
 	public virtual void Update()
 	{
-		float p = (float)0;
+		float p = 0;
 		
-		if((int)this.state == this.INIT)
+		if(this.state == this.INIT)
 		{
-			Vector3 targetDir = this.transform.TransformDirection(Vector3.forward);
 			RaycastHit hit = default(RaycastHit);
 			Vector3 my_vec = this.transform.position - this.houkou.transform.position;
 			Vector3 transVec = this.transform.position;
@@ -60,46 +59,36 @@ public class kamereon : MonoBehaviour
 			{
 				if(hit.collider.gameObject.tag == "ari")
 				{
-					this.bero = (GameObject)UnityEngine.Object.Instantiate(this.beroPre,this.transform.position,this.houkouCenter.transform.rotation);
-					
-					int beroY;
-					
-					beroY = 0;
+					this.bero = (GameObject)Instantiate(this.beroPre,this.transform.position,this.houkouCenter.transform.rotation);
 					
 					Vector3 beroPos = this.bero.transform.position;
 					
-					beroPos.y = beroY;
+					beroPos.y = 0;
 					
 					this.bero.transform.position = beroPos;
 					
-					float beroHeight;
+					Vector3 frogberoPos = this.bero.transform.Find("bero/frogbero").position;
 					
-					beroHeight = -this.transform.position.z - 51;
-					Vector3 frogberoPos = ((GameObject)this.bero.transform.Find("bero/frogbero").gameObject).transform.position;
+					frogberoPos.y = -this.transform.position.z - 51;
 					
-					frogberoPos.y = (float)beroHeight;
+					this.bero.transform.Find("bero/frogbero").position = frogberoPos;
 					
-					((GameObject)this.bero.transform.Find("bero/frogbero").gameObject).transform.position = frogberoPos;
+					Vector3 sakiBodyPos = this.bero.transform.Find("frogberosaki/body").position;
 					
-					float sakiHeight;
+					sakiBodyPos.y = -this.transform.position.z - 51;
 					
-					sakiHeight = -this.transform.position.z - 51;
-					Vector3 sakiBodyPos = ((GameObject)this.bero.transform.Find("frogberosaki/body").gameObject).transform.position;
-					
-					sakiBodyPos.y = (float)sakiHeight;
-					
-					((GameObject)this.bero.transform.Find("frogberosaki/body").gameObject).transform.position = sakiBodyPos;
-					this.tagetDistance = Vector3.Distance(this.transform.position, ((GameObject)hit.collider.gameObject).transform.position);
+					this.bero.transform.Find("frogberosaki/body").position = sakiBodyPos;
+					this.tagetDistance = Vector3.Distance(this.transform.position, hit.collider.gameObject.transform.position);
 					this.bero.name = "frogBero";
 					this.state = this.NOBI;
 				}
 			}
 			
 		}else{
-			if((int)this.state == this.NOBI)
+			if(this.state == this.NOBI)
 			{
-				p = ((GameObject)this.bero.transform.Find("bero").gameObject).transform.localScale.z;
-				p = (float)(p + (Time.deltaTime * this.tagetDistance * 5));
+				p = this.bero.transform.Find("bero").localScale.z;
+				p += Time.deltaTime * this.tagetDistance * 5;
 				
 				if(p >= this.tagetDistance)
 				{
@@ -107,56 +96,44 @@ public class kamereon : MonoBehaviour
 					this.state = this.NOBIEND;
 				}
 				
-				float scaleZ;
+				Vector3 beroScale = this.bero.transform.Find("bero").localScale;
 				
-				scaleZ = (float)p;
-				Vector3 beroScale = ((GameObject)this.bero.transform.Find("bero").gameObject).transform.localScale;
+				beroScale.z = p;
 				
-				beroScale.z = (float)scaleZ;
+				this.bero.transform.Find("bero").localScale = beroScale;
 				
-				((GameObject)this.bero.transform.Find("bero").gameObject).transform.localScale = beroScale;
+				Vector3 sakiLocalPos = this.bero.transform.Find("frogberosaki").localPosition;
 				
-				float sakiZ;
+				sakiLocalPos.z = -p;
 				
-				sakiZ = (float)-(p);
-				Vector3 sakiLocalPos = ((GameObject)this.bero.transform.Find("frogberosaki").gameObject).transform.localPosition;
-				
-				sakiLocalPos.z = (float)sakiZ;
-				
-				((GameObject)this.bero.transform.Find("frogberosaki").gameObject).transform.localPosition = sakiLocalPos;
+				this.bero.transform.Find("frogberosaki").localPosition = sakiLocalPos;
 			}else{
 				
-				if((int)this.state == this.NOBIEND)
+				if(this.state == this.NOBIEND)
 				{
-					p = ((GameObject)this.bero.transform.Find("bero").gameObject).transform.localScale.z;
-					p = (float)(p - (Time.deltaTime * this.tagetDistance * 2));
+					p = this.bero.transform.Find("bero").localScale.z;
+					p -= Time.deltaTime * this.tagetDistance * 2;
 					
 					if(p <= 0)
 					{
 						p = 0;
 						this.bero.name = "del";
 						this.bero.tag = "del";
-						UnityEngine.Object.Destroy(this.bero);
+						Destroy(this.bero);
 						this.state = this.INIT;
 					}else
 					{
-						float scaleZ;
+						Vector3 beroScale = this.bero.transform.Find("bero").localScale;
 						
-						scaleZ = (float)p;
-						Vector3 beroScale = ((GameObject)this.bero.transform.Find("bero").gameObject).transform.localScale;
+						beroScale.z = p;
 						
-						beroScale.z = (float)scaleZ;
+						this.bero.transform.Find("bero").localScale = beroScale;
 						
-						((GameObject)this.bero.transform.Find("bero").gameObject).transform.localScale = beroScale;
+						Vector3 sakiLocalPos = this.bero.transform.Find("frogberosaki").localPosition;
 						
-						float sakiZ;
+						sakiLocalPos.z = -p;
 						
-						sakiZ = (float)-p;
-						Vector3 sakiLocalPos = ((GameObject)this.bero.transform.Find("frogberosaki").gameObject).transform.localPosition;
-						
-						sakiLocalPos.z = (float)sakiZ;
-						
-						((GameObject)this.bero.transform.Find("frogberosaki").gameObject).transform.localPosition = sakiLocalPos;
+						this.bero.transform.Find("frogberosaki").localPosition = sakiLocalPos;
 					}
 				}
 				
