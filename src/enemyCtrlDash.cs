@@ -134,21 +134,21 @@ public class enemyCtrlDash : MonoBehaviour {
     		// and movement are skipped; in RETURN the enemy keeps moving.
     		if (findHoukou >=0 && wasGo) {return;}
     		
-    		var ugokY= Mathf.Atan2(nextPos.x -transform.position.x,nextPos.z- transform.position.z );
+    		var myAngC= Mathf.Atan2(nextPos.x -transform.position.x,nextPos.z- transform.position.z );
     		
     		// Wraps the target heading into [-PI, PI] so the turn below takes the short way round.
-    		if(!(ugokY >= -Mathf.PI)) ugokY += Mathf.PI*2;
-    		if(!(ugokY <= Mathf.PI)) ugokY -= Mathf.PI*2;
+    		if(!(myAngC >= -Mathf.PI)) myAngC += Mathf.PI*2;
+    		if(!(myAngC <= Mathf.PI)) myAngC -= Mathf.PI*2;
     
     		var houkouV3= haPos.transform.position-lookat.transform.position;
-    		var to= Mathf.Atan2(houkouV3.x,houkouV3.z);
-    		var from= to-ugokY;
-    		if(!(from >= -Mathf.PI)) from += Mathf.PI*2;
-    		if(!(from <= Mathf.PI)) from -= Mathf.PI*2;
+    		var myAngD= Mathf.Atan2(houkouV3.x,houkouV3.z);
+    		var myAngE= myAngD-myAngC;
+    		if(!(myAngE >= -Mathf.PI)) myAngE += Mathf.PI*2;
+    		if(!(myAngE <= Mathf.PI)) myAngE -= Mathf.PI*2;
     
     		// Turn speed is proportional to the remaining angle, so steering slows as the heading
     		// lines up with the target.
-    		houkou.transform.Rotate(new Vector3(0, - from*Time.deltaTime*spd*500,0));
+    		houkou.transform.Rotate(new Vector3(0, - myAngE*Time.deltaTime*spd*500,0));
     
     		// Speed scales with the haPos-to-lookat offset, so moving those children changes
     		// walking speed as well as direction.
