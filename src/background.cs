@@ -8,14 +8,14 @@ public class background : MonoBehaviour
 
     public virtual void Start()
     {
-        GameObject gameObject = transform.Find("black1dot").gameObject;
+        GameObject black1dot = transform.Find("black1dot").gameObject;
         // Rect is a struct, so the inset is edited as a copy and assigned back.
-        Rect inset = gameObject.guiTexture.pixelInset;
+        Rect inset = black1dot.guiTexture.pixelInset;
         inset.width = Screen.width;
-        gameObject.guiTexture.pixelInset = inset;
-        inset = gameObject.guiTexture.pixelInset;
+        black1dot.guiTexture.pixelInset = inset;
+        inset = black1dot.guiTexture.pixelInset;
         inset.height = Screen.height;
-        gameObject.guiTexture.pixelInset = inset;
+        black1dot.guiTexture.pixelInset = inset;
     }
 
     public virtual void Update()

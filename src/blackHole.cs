@@ -36,17 +36,16 @@ public class blackHole : MonoBehaviour
 
     public virtual void setParPrm(bool flg)
     {
-        GameObject gameObject = null;
-        float num;
+        float emission;
 
         if (flg)
         {
             // On: 5 to 10 particles per second; off: 0.5 to 1.
-            num = 10;
+            emission = 10;
         }
         else
         {
-            num = 1;
+            emission = 1;
         }
 
 
@@ -54,9 +53,9 @@ public class blackHole : MonoBehaviour
         // Needs children body/parin0/par through body/parin7; a missing one throws.
         while (i <= 7)
         {
-            gameObject = transform.Find("body/parin" + i + "/par").gameObject;
-            gameObject.particleEmitter.minEmission = num * 0.5f;
-            gameObject.particleEmitter.maxEmission = num;
+            GameObject par = transform.Find("body/parin" + i + "/par").gameObject;
+            par.particleEmitter.minEmission = emission * 0.5f;
+            par.particleEmitter.maxEmission = emission;
             i++;
         }
     }

@@ -36,8 +36,8 @@ public class bomb : MonoBehaviour
                 col.SendMessageUpwards("dstry", "enemy");
             }
 
-            GameObject gameObject = (GameObject)Instantiate(explosionPre);
-            gameObject.transform.position = transform.position;
+            GameObject explosionObj = (GameObject)Instantiate(explosionPre);
+            explosionObj.transform.position = transform.position;
 
             // Destroy is deferred to frame end; renaming and retagging first hides the bomb from
             // same-frame name or tag lookups.
