@@ -28,51 +28,46 @@ public virtual void Start () {
 public virtual void Update () {
 	if(state==INIT)
 	{
-		float wariai = head.transform.localEulerAngles.y;
+		float headYaw = head.transform.localEulerAngles.y;
 		
-		wariai+=pm*Time.deltaTime*10;
+		headYaw+=pm*Time.deltaTime*10;
 		
 		// localEulerAngles returns 0..360, so angles above 180 are moved into -180..180 before
 		// being clamped to ±30 degrees.
-		if(!(wariai<=180)) { wariai-=360; }
+		if(headYaw>180) { headYaw-=360; }
 		
 		// Reaching either limit reverses pm, so the head sweeps between -30 and +30 at 10 degrees
 		// per second.
-		if(!(wariai <= 30))
+		if(headYaw > 30)
 		{
-			wariai=30;
+			headYaw=30;
 			pm=-pm;
 		}
-		else if(!(wariai >= -30))
+		else if(headYaw < -30)
 		{
-			wariai=-30;
+			headYaw=-30;
 			pm=-pm;
 		}
 		
-		float followado= wariai;
 		Vector3 headAngles = head.transform.localEulerAngles;
-		headAngles.y = followado;
+		headAngles.y = headYaw;
 		head.transform.localEulerAngles = headAngles;
 		
-		Vector3 direction=transform.TransformDirection(Vector3.forward);
-		
 		RaycastHit hit;
-		Vector3 gunngunn;
-		gunngunn=head.transform.position-transform.Find("head/ray").gameObject.transform.position;
+		Vector3 rayDir=head.transform.position-transform.Find("head/ray").position;
 		
-		Vector3 odokasi = head.transform.position;
+		Vector3 rayOrigin = head.transform.position;
 		// The ray starts at ground height (y = 0) and points along the head-to-ray-child offset,
 		// up to 100 units.
-		odokasi.y = 0;
+		rayOrigin.y = 0;
 		
-		Debug.DrawRay(odokasi,gunngunn*100,Color.green);
+		Debug.DrawRay(rayOrigin,rayDir*100,Color.green);
 		
-		if(Physics.Raycast(odokasi,gunngunn,out hit,100)){
+		if(Physics.Raycast(rayOrigin,rayDir,out hit,100)){
 			if(hit.collider.gameObject.tag=="ari"){
 				bero=(GameObject)Instantiate(beroPre,head.transform.position,head.transform.rotation);
-				int y = 0;
 				var bpos = bero.transform.position;
-				bpos.y = y;
+				bpos.y = 0;
 				bero.transform.position = bpos;
 				// The tongue's target length is fixed when it fires; it does not follow a moving
 				// player.
@@ -91,19 +86,17 @@ public virtual void Update () {
 		// at 2× takes about 0.5 s.
 		berotyuu+=Time.deltaTime*tagetDistance*5;
 		
-		if(!(berotyuu<tagetDistance)){
+		if(berotyuu>=tagetDistance){
 			berotyuu=tagetDistance;  state=NOBIEND;
 		}
 		
-		float zS = berotyuu;
 		var scaleS = bero.transform.Find("bero").transform.localScale;
-		scaleS.z = zS;
+		scaleS.z = berotyuu;
 		bero.transform.Find("bero").transform.localScale = scaleS;
 
 		// The tip moves to -length, matching the stretched tongue so it stays at the end.
-		float zP = -berotyuu;
 		var posP = bero.transform.Find("frogberosaki").transform.localPosition;
-		posP.z = zP;
+		posP.z = -berotyuu;
 		bero.transform.Find("frogberosaki").transform.localPosition = posP;
 	}
 	else if(state==NOBIEND)
@@ -119,14 +112,12 @@ public virtual void Update () {
 			Destroy(bero);
 
 		}else{
-		float zS = berotyuu;
 		var scaleS = bero.transform.Find("bero").transform.localScale;
-		scaleS.z = zS;
+		scaleS.z = berotyuu;
 		bero.transform.Find("bero").transform.localScale = scaleS;
 
-		float zP = -berotyuu;
 		var posP = bero.transform.Find("frogberosaki").transform.localPosition;
-		posP.z = zP;
+		posP.z = -berotyuu;
 		bero.transform.Find("frogberosaki").transform.localPosition = posP;
 		
 	}
