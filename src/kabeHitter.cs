@@ -22,7 +22,7 @@ public class kabeHitter : MonoBehaviour
 	{
 		touchPosObj = GameObject.Find("touchPoint");
 		mainScript = (main)GameObject.Find("gameScript").GetComponent(typeof(main));
-		body = (GameObject)this.transform.Find("body").gameObject;
+		body = this.transform.Find("body").gameObject;
 
 		Vector3 bodyPos = body.transform.position;
 		bodyPos.y = -this.transform.position.z - 50;
@@ -47,7 +47,7 @@ public class kabeHitter : MonoBehaviour
 
 		while(Vector3.Distance(this.transform.position, pos) > 0.5f && flg != false)
 		{
-			Vector3 tmpPos = ((GameObject)this.transform.Find("houkou").gameObject).transform.position;
+			Vector3 tmpPos = this.transform.Find("houkou").position;
 			float rr = Mathf.Atan2(pos.x - this.transform.position.x, pos.z - this.transform.position.z);
 					
 			Debug.DrawRay(this.transform.position, tmpPos - this.transform.position, Color.green);
@@ -81,7 +81,7 @@ public class kabeHitter : MonoBehaviour
 		Vector3 bodyPos = body.transform.position;
 		bodyPos.y = -this.transform.position.z - 50;
 		body.transform.position = bodyPos;
-		mainScript.line1to2(new Vector3((float)this.transform.position.x,(float)0,(float)this.transform.position.z));
+		mainScript.line1to2(new Vector3(this.transform.position.x,0,this.transform.position.z));
 	
 	}	
 

@@ -195,7 +195,7 @@ public class kaihi : MonoBehaviour
 			newP.z = Mathf.Cos(rr);
 
 			this.transform.position = this.transform.position + (newP * this.hanare);
-			this.linePos.Push((object)this.transform.position);
+			this.linePos.Push(this.transform.position);
 
 			if(Vector3.Distance(this.transform.position, this.goalObj.transform.position) <= this.hanare)
 			{
@@ -213,7 +213,7 @@ public class kaihi : MonoBehaviour
 	{
 		this.name = "del";
 		this.tag = "del";
-		UnityEngine.Object.Destroy((UnityEngine.Object)this.gameObject);
+		Destroy(this.gameObject);
 	}
 
 	public virtual void sendLinePos()

@@ -53,44 +53,44 @@ public class walk : MonoBehaviour
         // above wraps back to the 0° row.
         if (22.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.375f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.375f);
             return;
         }
         if (67.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.25f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.25f);
             return;
         }
         if (112.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.125f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.125f);
             return;
         }
         if (157.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0f);
             return;
         }
         if (202.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.875f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.875f);
             return;
         }
         if (247.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.75f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.75f);
             return;
         }
         if (292.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.625f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.625f);
             return;
         }
         if (337.5f > num)
         {
-            renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.5f);
+            renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.5f);
             return;
         }
-        renderer.material.mainTextureOffset = new Vector2((float)cntWalk * 0.25f, 0.375f);
+        renderer.material.mainTextureOffset = new Vector2(cntWalk * 0.25f, 0.375f);
     }
 }
