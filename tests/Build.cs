@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Lays out the objects of the other jobs as their scripts look them up.
+// Lays out the objects that the traps, enemies and ants look up, where their scripts expect them.
 static class Build
 {
 	public static void Set(object target, string field, object value)
