@@ -28,8 +28,7 @@ public class XMLNode : Boo.Lang.Hash
 	/// </summary>
 	private object GetObject(string path)
 	{
-		// ">"[0] is the char '>'.
-		string[] pathComponents = path.Split(">"[0]);
+		string[] pathComponents = path.Split('>');
 		XMLNode node = this;
 		XMLNodeList list = null;
 		bool list_node_required = false;

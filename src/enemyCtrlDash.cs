@@ -346,7 +346,7 @@ public class enemyCtrlDash : MonoBehaviour {
 
 		foreach (GameObject returnLine in returnLines){
 			nameSplit = returnLine.name;
-			nameAry = nameSplit.Split("_"[0]);
+			nameAry = nameSplit.Split('_');
 			if(nameAry[0] == this.name){
 				// Names look like "<name>_returnLine<n>"; Substring(10) skips "returnLine" to
 				// reach n. This only works when this.name contains no underscore.

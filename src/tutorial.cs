@@ -42,7 +42,7 @@ public class tutorial : MonoBehaviour
         Time.timeScale = 1E-05F;
         mainScript = GameObject.Find("gameScript");
         rootObj = GameObject.Find("rootScript");
-        rt = ((rootScript)rootObj.GetComponent(typeof(rootScript)));
+        rt = (rootScript)rootObj.GetComponent(typeof(rootScript));
         // Paging starts at the page rootScript names and runs for tutorialPage pages, capped by
         // the number of loaded images.
         cntTutorial = rt.tutorialStart;
@@ -62,10 +62,10 @@ public class tutorial : MonoBehaviour
             mainScript.SendMessage("endTutorial");
             // Renamed and retagged before Destroy, which only takes effect at frame end, so
             // lookups by name or tag in the same frame skip it.
-            base.name = "del";
-            base.tag = "del";
+            name = "del";
+            tag = "del";
             Time.timeScale = 1f;
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
         else
         {

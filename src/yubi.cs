@@ -15,7 +15,7 @@ public class yubi : MonoBehaviour
     public virtual void Start()
     {
         mainObj = GameObject.Find("gameScript");
-        mainScript = ((main)mainObj.GetComponent(typeof(main)));
+        mainScript = (main)mainObj.GetComponent(typeof(main));
         flgIn = false;
     }
     public virtual void OnTriggerEnter(Collider col)
