@@ -49,7 +49,7 @@ public class main : MonoBehaviour
 	{
 		if (flgTutorial)
 		{
-			if (Input.GetMouseButtonDown(0) && (bool)tutorialObj) tutorialObj.SendMessage("nextPage");
+			if (Input.GetMouseButtonDown(0) && tutorialObj) tutorialObj.SendMessage("nextPage");
 			return;
 		}
 		if (Input.GetMouseButton(0))
